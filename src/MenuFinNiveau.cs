@@ -52,7 +52,7 @@ public class MenuFinNiveau : MonoBehaviour
     void OnEnable()
     {
         Cursor.visible = true;
-        temps.text = "1234";
+        temps.text = string.Format("{0:00.00}", Time.timeSinceLevelLoad);
         // Showing the menu freezes time and takes input onto the UI map.
         Time.timeScale = 0f;
         playerInput.SwitchCurrentActionMap("UI");
@@ -74,6 +74,10 @@ public class MenuFinNiveau : MonoBehaviour
     }
     public void NextLvl()
     {
+        if (NextScene > PlayerPrefs.GetInt("lvlReached"))
+        {
+            PlayerPrefs.SetInt("lvlReached", NextScene);
+        }
         Time.timeScale = 1f;
         playerInput.SwitchCurrentActionMap("Player");
         SceneManager.LoadScene(NextScene);

@@ -23,8 +23,9 @@ public class Send_Game_Message : MonoBehaviour
     {
        GameMessagePanel.SetActive(true);
         GameMessageText.text=monTexte;
-        // Each call starts its own hide coroutine. A still-running earlier one can hide a newer
-        // message before it has been shown for tempsAffichage seconds.
+        // A new message stops the earlier hide coroutine, so each message is shown for tempsAffichage
+        // seconds.
+        StopCoroutine("Disparaitre");
         StartCoroutine("Disparaitre");
     }
     IEnumerator Disparaitre()
