@@ -104,6 +104,9 @@ public static class Scenes
         crb.jumpSpeed = new Vector3(0, 300, 0);
         crb.m_PlaneChangeSpeed = 0.5f;
         crb.m_RetourCameraSpeed = 0.3f;
+        // Upright, written as 360 so that it never equals eulerAngles (0..360): a zone's turn, which leaves
+        // m_WantedRotation as it is, then runs its full time instead of being taken as already reached.
+        crb.m_WantedRotation = new Vector3(0, 0, 360);
         ControlScript control = player.AddComponent<ControlScript>();
 
         // What the player shows on screen.
