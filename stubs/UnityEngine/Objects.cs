@@ -211,6 +211,7 @@ namespace UnityEngine
         internal string m_Name;
         internal MonoBehaviour m_Owner;
         internal float m_WaitUntil;
+        internal int m_Frame;
     }
 
     public sealed class WaitForSeconds
