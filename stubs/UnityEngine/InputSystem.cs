@@ -12,7 +12,6 @@ namespace UnityEngine.InputSystem
     {
         public string path;
         public string overridePath;
-        public string action;
         public bool isComposite;
         public string effectivePath => string.IsNullOrEmpty(overridePath) ? path : overridePath;
     }
@@ -90,7 +89,6 @@ namespace UnityEngine.InputSystem
                         m_Bindings = bindings.Where(b => Text(b, "action") == actionName).Select(b => new InputBinding
                         {
                             path = Text(b, "path"),
-                            action = actionName,
                             isComposite = b.TryGetProperty("isComposite", out JsonElement c) && c.GetBoolean(),
                         }).ToArray(),
                     });

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, VelocityChange }
 
     public class Collider : Component
     {
@@ -87,8 +87,6 @@ namespace UnityEngine
         {
             Vector3 f = rotation * force;
             if (mode == ForceMode.Force) m_Force += f;
-            else if (mode == ForceMode.Acceleration) m_Force += f * mass;
-            else if (mode == ForceMode.Impulse) m_VelocityChange += f / mass;
             else m_VelocityChange += f;
         }
 
