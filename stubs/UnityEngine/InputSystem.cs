@@ -31,9 +31,12 @@ namespace UnityEngine.InputSystem
         /// <summary>"&lt;Keyboard&gt;/r" shows as "R"; an override is shown in place of its binding.</summary>
         public string GetBindingDisplayString() => string.Join(" | ", m_Bindings.Where(b => !b.isComposite).Select(b =>
         {
-            string control = b.effectivePath.Substring(b.effectivePath.LastIndexOf('/') + 1);
+            string control = ControlName(b.effectivePath);
             return control.Length == 0 ? "" : char.ToUpperInvariant(control[0]) + control.Substring(1);
         }));
+
+        /// <summary>"&lt;Keyboard&gt;/r" is the control "r".</summary>
+        static string ControlName(string path) => path.Substring(path.LastIndexOf('/') + 1);
 
         /// <summary>The binding of the action that has that path.</summary>
         public InputBinding ChangeBindingWithPath(string path) => m_Bindings.FirstOrDefault(b => b.path == path);
@@ -42,7 +45,7 @@ namespace UnityEngine.InputSystem
         internal bool SendsRelease => IsValue || (m_Interactions ?? "").Contains("behavior=2");
         internal bool BoundTo(string control) => m_Bindings.Any(b =>
             string.Equals(b.effectivePath, control, StringComparison.OrdinalIgnoreCase)
-            || string.Equals(b.effectivePath?.Substring(b.effectivePath.LastIndexOf('/') + 1), control, StringComparison.OrdinalIgnoreCase));
+            || string.Equals(ControlName(b.effectivePath), control, StringComparison.OrdinalIgnoreCase));
     }
 
     public class InputActionMap : IEnumerable<InputAction>
@@ -143,7 +146,7 @@ namespace UnityEngine.InputSystem
 
         static void Send(string control, Vector2 value, bool press)
         {
-            foreach (PlayerInput p in EngineLoop.s_Objects.ToArray().SelectMany(o => o.GetComponents<PlayerInput>()))
+            foreach (PlayerInput p in EngineLoop.All<PlayerInput>())
                 p.Send(control, value, press);
         }
     }

@@ -142,7 +142,7 @@ namespace UnityEngine
         public const int DefaultRaycastLayers = ~(1 << 2);
         internal static readonly HashSet<(Collider, Collider)> s_Pairs = new HashSet<(Collider, Collider)>();
 
-        static Collider[] Live() => EngineLoop.s_Objects.ToArray().SelectMany(o => o.GetComponents<Collider>()).Where(c => c.Live).ToArray();
+        static Collider[] Live() => EngineLoop.All<Collider>().Where(c => c.Live).ToArray();
 
         /// <summary>
         /// Moves each body by its velocity, pushes it out of the solid colliders it entered, then sends
