@@ -139,13 +139,17 @@ public static class Scenes
             .Set("invertX", Make("InvertX", Vector3.zero, menuControl.transform).AddComponent<Toggle>())
             .Set("invertY", Make("InvertY", Vector3.zero, menuControl.transform).AddComponent<Toggle>()));
 
-        // A zone that turns the player from standing on the floor to standing on the wall, and a crate
-        // pulled by its own force that falls through it.
-        GravityChanger zone = Box("GravityZone", new Vector3(0, 1.5f, -6), new Vector3(20, 3, 3), true).AddComponent<GravityChanger>();
-        zone.m_Axe_Up1 = new Vector3(0, 1, 0);
-        zone.m_Axe_Up2 = new Vector3(0, 0, -1);
-        zone.m_Angle_12 = new Vector3(-90, 0, 0);
-        zone.m_Angle_21 = new Vector3(90, 0, 0);
+        // Zones that turn the player between standing on the floor and standing on the wall: one behind the
+        // start, one up the wall, and a crate pulled by its own force that falls through the first.
+        foreach (GameObject box in new[] { Box("GravityZone", new Vector3(0, 1.5f, -6), new Vector3(20, 3, 3), true),
+            Box("WallZone", new Vector3(0, 6.5f, 9), new Vector3(20, 3, 3), true) })
+        {
+            GravityChanger zone = box.AddComponent<GravityChanger>();
+            zone.m_Axe_Up1 = new Vector3(0, 1, 0);
+            zone.m_Axe_Up2 = new Vector3(0, 0, -1);
+            zone.m_Angle_12 = new Vector3(-90, 0, 0);
+            zone.m_Angle_21 = new Vector3(90, 0, 0);
+        }
         GameObject crate = Box("Crate", new Vector3(-8, 6, -6), Vector3.one);
         crate.AddComponent<Rigidbody>().useGravity = false;
         crate.AddComponent<ConstantForce>().force = new Vector3(0, -9.81f, 0);
@@ -157,7 +161,8 @@ public static class Scenes
         border.AddComponent<Stoper>();
         border.AddComponent<Stander>();
         secure.m_IsTeleporting = secure.m_IsStoping = secure.m_IsForcingToStand = true;
-        secure.m_ApparitionPoint = new Vector3(0, 1, 0);
+        secure.m_ApparitionPoint = new Vector3(0, 1, -2);
+        secure.m_NewOrientation = new Vector3(0, 90, 0);
 
         // On the right, a platform that falls under the player, and a ball to gather, both put back on Retry.
         GameObject platform = Box("FallingPlatform", new Vector3(22, -0.5f, 0), new Vector3(4, 1, 4));
@@ -185,7 +190,7 @@ public static class Scenes
         views.objects = new[] { Make("Front View", Vector3.zero, views.transform), Make("Side View", Vector3.zero, views.transform, false) };
         MakeButton("Next View", null, views.NextCamera);
         chose_plateform chooser = Make("Chooser", new Vector3(12, 0.5f, -15)).AddComponent<chose_plateform>();
-        chooser.optionList = new[] { Box("Option A", Vector3.zero, new Vector3(2, 1, 2)), Box("Option B", Vector3.zero, new Vector3(4, 1, 1)) };
+        chooser.optionList = new[] { Box("Option A", new Vector3(0, 5, 0), new Vector3(2, 1, 2)), Box("Option B", Vector3.zero, new Vector3(4, 1, 1)) };
         foreach (GameObject option in chooser.optionList) option.SetActive(false);
         MakeButton("Next Option", null, chooser.NextOption);
         Make("Target", Vector3.zero).AddComponent<PlaceTargetWithMouse>().setTargetOn = Make("TargetReceiver", Vector3.zero).AddComponent<TargetReceiver>().gameObject;

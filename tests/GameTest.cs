@@ -4,11 +4,13 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts the example afresh in the menu scene, with its own saved data.</summary>
+/// <summary>Each test starts the example afresh in the menu scene, with its own saved data (the last test's
+/// scene is closed first, so that what it saves on closing stays in its own folder).</summary>
 public abstract class GameTest
 {
     protected GameTest()
     {
+        EngineLoop.Shutdown();
         Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
         ControlScript.pressedRetry = false;
         MenuPause.isLoading = false;

@@ -22,8 +22,10 @@ public class MenuTests : GameTest
         Assert.Equal(string.Format("{0:00.00}", Time.timeSinceLevelLoad), Get<Text>("LevelTime").text);
         Assert.NotEqual("00.00", Get<Text>("LevelTime").text);
 
+        Transform player = GameObject.Find("Player").transform;
         Do("click Retry");
         Assert.Equal("Level 1", Scene);
+        Assert.NotSame(player, GameObject.Find("Player").transform);
         Assert.Equal(1, Time.timeScale);
         ReachGoal();
         Do("click Next");
@@ -33,6 +35,8 @@ public class MenuTests : GameTest
         Do("click Next");
         Assert.Equal("Menu", Scene);
         Assert.Equal(2, PlayerPrefs.GetInt("lvlReached"));
+        Do("click Play");
+        ReachGoal();
         Do("click Quit");
         Assert.True(EngineLoop.HasQuit);
     }
@@ -44,6 +48,7 @@ public class MenuTests : GameTest
         play.Retry();
         Do("wait 0.02");
         Assert.Equal("Menu", Scene);
+        Assert.NotSame(play, Get<FinNiveau>("Play"));
         Do("click Play");
         Assert.Equal("Level 1", Scene);
         Assert.Equal(1, Time.timeScale);

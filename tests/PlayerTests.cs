@@ -52,18 +52,29 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void WalkingIntoTheWallTurnsOntoIt()
+    public void WalkingIntoTheWallTurnsOntoItButJumpingIntoItDoesNot()
     {
-        Do("press delta 0 50", "release delta", "press leftStick 0 1");
+        // Met in the air, the wall turns nothing: the body lands at its foot.
+        Do("press leftStick 0 1", "wait 2.5", "press space", "release space", "wait 1.5");
+        Assert.Equal(9.5f, Player.position.z, 2);
+        Assert.Equal(Vector3.up, Player.up);
+
+        Do("press leftStick 0 -1", "wait 0.5", "press delta 0 50", "release delta", "press leftStick 0 1");
         Assert.True(Pitch > 4);
         for (int i = 0; i < 300 && Player.up == Vector3.up; i++) Do("wait 0.02");
-        Do("release leftStick", "wait 0.6");
+        Do("release leftStick", "wait 0.2");
+        Assert.InRange(Player.up.y, 0.1f, 0.9f);
+        Do("wait 0.4");
         Near(new Vector3(0, 0, -1), Player.up, 0.001f);
         Assert.True(Pitch < 0.01f);
+
+        // Up the wall and back down: the floor turns it back.
+        Do("press leftStick 0 1", "wait 1", "press leftStick 0 -1", "wait 3", "release leftStick", "wait 0.6");
+        Near(Vector3.up, Player.up, 0.001f);
     }
 
     [Fact]
-    public void GravityZoneTurnsThePlayerAndAConstantForce()
+    public void GravityZonesTurnThePlayerBothWaysAndAConstantForce()
     {
         Do("wait 1");
         Near(new Vector3(0, 0, 9.81f), GameObject.Find("Crate").GetComponent<ConstantForce>().force);
@@ -71,21 +82,28 @@ public class PlayerTests : GameTest
         for (int i = 0; i < 300 && Player.up == Vector3.up; i++) Do("wait 0.02");
         Do("release leftStick", "wait 0.6");
         Near(new Vector3(0, 0, -1), Player.up, 0.001f);
+
+        // Flown to the wall, up it into the zone there, which turns it back: it falls to the floor.
+        Do("wait 3", "press leftStick 0 1", "wait 3", "release leftStick", "wait 1.5");
+        Near(Vector3.up, Player.up, 0.001f);
+        Near(new Vector3(0, 1, 9.5f), Player.position);
     }
 
     [Fact]
     public void InvertedLookIsKeptShownAndReadBack()
     {
-        Do("press x", "press y", "press y");
+        Do("press x", "press y", "press escape", "click Controls");
         Assert.Equal(-1, Body.sensX);
+        Assert.True(Get<Toggle>("InvertX").isOn && Get<Toggle>("InvertY").isOn);
+        Do("press escape", "press escape", "press x", "press y", "press escape", "click Controls");
         Assert.Equal(1, Body.sensY);
-        Do("press escape", "click Controls");
-        Assert.True(Get<Toggle>("InvertX").isOn);
-        Assert.False(Get<Toggle>("InvertY").isOn);
+        Assert.False(Get<Toggle>("InvertX").isOn || Get<Toggle>("InvertY").isOn);
+        Do("press escape", "press escape", "press x", "press y");
 
         Program.Start();
         Do("click Play", "wait 0.1");
         Assert.Equal(-1, Body.sensX);
+        Assert.Equal(-1, Body.sensY);
         Do("press delta 10 0", "release delta");
         Near(new Vector3(0, 359, 0), Player.eulerAngles, 0.01f);
     }
@@ -95,8 +113,12 @@ public class PlayerTests : GameTest
     {
         Do("press delta 0 100", "wait 0.1", "release delta");
         Assert.True(Pitch > 40);
-        Do("press f", "wait 0.4");
+        Do("press f", "wait 0.1");
+        Assert.InRange(Pitch, 5, 40);
+        Do("wait 0.3");
         Assert.True(Pitch < 0.01f);
+        Do("press delta 0 100", "wait 0.1", "release delta");
+        Assert.True(Pitch > 40);
     }
 
     [Fact]
@@ -124,12 +146,13 @@ public class PlayerTests : GameTest
         Do("press f9", "wait 0.1");
         Assert.Same(before, Player);
 
-        Do("press leftStick 1 0", "wait 0.5", "release leftStick", "wait 0.5");
+        Do("press leftStick 1 0", "wait 0.5", "release leftStick", "press delta 10 0", "wait 0.18", "release delta", "wait 0.5");
         Vector3 saved = Player.position;
         Do("press f5", "press leftStick 0 1", "wait 1", "release leftStick", "press f9", "wait 0.1");
         Assert.NotSame(before, Player);
         Assert.False(MenuPause.isLoading);
         Near(saved, Player.position, 0.01f);
+        Near(new Vector3(0, 10, 0), Player.eulerAngles, 0.01f);
     }
 
     [Fact]
@@ -145,16 +168,24 @@ public class PlayerTests : GameTest
         Do("press leftButton");
         Transform cam = Body.cam.transform;
         Assert.True(ball.activeSelf);
-        Near(cam.position + cam.forward * 1.5f, ball.transform.position);
+        Vector3 held = cam.position + cam.forward * 1.5f;
+        Do("wait 0.5");
+        Near(held, ball.transform.position);
         Do("release leftButton");
         Near(cam.forward * 10, ball.GetComponent<Rigidbody>().velocity, 0.5f);
+        Do("wait 0.1");
+        Near(held + cam.forward, ball.transform.position, 0.4f);
 
-        // Retry puts the ball back and empties the hands.
-        Do("wait 0.3", "press r");
+        // Thrown, it is no longer in hand.
+        Do("wait 0.2", "press leftButton", "release leftButton");
+        Assert.True(ball.GetComponent<Rigidbody>().velocity.y < -1);
+
+        // Retry puts the ball back and empties the hands, also of a ball gathered again.
+        Do("press r");
         Near(new Vector3(-3, 0.25f, 0), ball.transform.position);
         Near(new Vector3(0, 1, 0), Player.position);
         Assert.False(Shown("MessagePanel"));
-        Do("press leftButton", "release leftButton");
+        Do("press leftStick -1 0", "wait 1.5", "release leftStick", "press r", "press leftButton", "release leftButton");
         Near(new Vector3(-3, 0.25f, 0), ball.transform.position);
     }
 
@@ -166,16 +197,29 @@ public class PlayerTests : GameTest
         Assert.True(platform.position.y < -0.6f);
         Do("press r", "wait 1");
         Near(new Vector3(22, -0.5f, 0), platform.position, 0.001f);
+
+        // A Retry before the fall has begun stops it too.
+        Do("press leftStick 1 0");
+        for (int i = 0; i < 500 && Player.position.x < 20.5f; i++) Do("wait 0.02");
+        Do("release leftStick", "press r", "wait 1");
+        Near(new Vector3(22, -0.5f, 0), platform.position, 0.001f);
     }
 
     [Fact]
     public void OutOfBoundsResetsCountsAndTellsToRetry()
     {
-        Do("press leftStick 1 0", "wait 5", "release leftStick", "wait 4");
+        // With the ball in hand, off the right end, turning in the air.
+        Do("press leftStick -1 0", "wait 1.5", "press leftStick 1 0", "wait 8", "release leftStick", "press delta 10 0", "wait 0.18", "release delta");
+        Assert.True(Player.position.y < 0 && Player.eulerAngles.y > 5);
+        for (int i = 0; i < 300 && Player.position.y < 0; i++) Do("wait 0.02");
         Near(new Vector3(0, 1, 0), Player.position);
-        Assert.Contains("This round : 1", Get<Text>("DieCountLabel").text);
-        Assert.Matches("Suicide Attempt : [1-9]", Get<Text>("DieCountLabel").text);
+        Near(Vector3.zero, Player.GetComponent<Rigidbody>().velocity);
+        Near(Vector3.zero, Player.eulerAngles);
+        Near(new Vector3(22, -0.5f, 0), GameObject.Find("FallingPlatform").transform.position, 0.001f);
+        Assert.Matches("Suicide Attempt : [1-9].*\nThis round : 1\nTime : [1-9]", Get<Text>("DieCountLabel").text);
         Assert.Equal("press Retry(R) to restart", Get<Text>("MessageText").text);
+        Do("press leftButton", "release leftButton");
+        Near(new Vector3(-3, 0.25f, 0), GameObject.Find("Ball").transform.position);
     }
 
     [Fact]
@@ -195,9 +239,9 @@ public class PlayerTests : GameTest
     public void SecureBoxBringsAFallingBodyBackStoppedAndStanding()
     {
         Do("press leftStick -1 0", "wait 6", "release leftStick", "wait 1.5");
-        Near(new Vector3(0, 1, 0), Player.position);
+        Near(new Vector3(0, 1, -2), Player.position);
         Near(Vector3.zero, Player.GetComponent<Rigidbody>().velocity);
-        Near(Vector3.zero, Player.eulerAngles);
+        Near(new Vector3(0, 90, 0), Player.eulerAngles);
         Assert.Contains("This round : 0", Get<Text>("DieCountLabel").text);
     }
 
@@ -206,6 +250,9 @@ public class PlayerTests : GameTest
     {
         Do("mouse 400 0");
         float z = 1.6f / Mathf.Abs((float)Math.Tan(30 * Math.PI / 180));
+        Near(new Vector3(0, 1.5f, z), GameObject.Find("Target").transform.position);
+        // Nothing moves it but a click that hits: the sky, or the camera moving, leave it there.
+        Do("press delta 0 100", "wait 0.1", "release delta", "mouse 400 599", "press leftStick 0 1", "wait 0.5");
         Near(new Vector3(0, 1.5f, z), GameObject.Find("Target").transform.position);
         Assert.Same(GameObject.Find("Target").transform, Get<TargetReceiver>("TargetReceiver").target);
     }
@@ -222,6 +269,8 @@ public class PlayerTests : GameTest
         Assert.Equal(1, chooser.childCount);
         Do("click Next Option");
         Assert.Equal(0, chooser.childCount);
+        Do("click Next Option");
+        Assert.Equal("Option A(Clone)", chooser.GetChild(0).name);
     }
 
     [Fact]
