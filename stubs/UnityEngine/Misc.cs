@@ -96,19 +96,16 @@ namespace UnityEngine
         public static bool HasKey(string key) => Values().ContainsKey(key);
         public static void SetInt(string key, int value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
         public static void SetFloat(string key, float value) => Set(key, value.ToString("R", CultureInfo.InvariantCulture));
-        public static void SetString(string key, string value) => Set(key, value);
         public static int GetInt(string key, int defaultValue = 0) =>
             Values().TryGetValue(key, out string v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i) ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0) =>
             Values().TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => Values().TryGetValue(key, out string v) ? v : defaultValue;
     }
 
-    /// <summary>The host sets the mouse and the named buttons.</summary>
+    /// <summary>The host sets the mouse; no named (virtual) buttons are set up, so none is ever down.</summary>
     public static class Input
     {
         internal static bool s_MouseDown;
-        static readonly HashSet<string> s_Buttons = new HashSet<string>();
         public static Vector3 mousePosition;
 
         /// <summary>A left click at that screen point, seen in this frame.</summary>
@@ -117,13 +114,9 @@ namespace UnityEngine
             mousePosition = position;
             s_MouseDown = true;
         }
-        public static void SetButton(string buttonName, bool down)
-        {
-            if (down) s_Buttons.Add(buttonName); else s_Buttons.Remove(buttonName);
-        }
 
         public static bool GetMouseButtonDown(int button) => button == 0 && s_MouseDown;
-        public static bool GetButton(string buttonName) => s_Buttons.Contains(buttonName);
+        public static bool GetButton(string buttonName) => false;
     }
 }
 

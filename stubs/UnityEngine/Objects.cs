@@ -199,7 +199,6 @@ namespace UnityEngine
         }
         public Coroutine StartCoroutine(IEnumerator routine) => EngineLoop.StartRoutine(this, routine, null);
         public void StopCoroutine(string methodName) => EngineLoop.StopRoutines(this, r => r.m_Name == methodName);
-        public void StopCoroutine(IEnumerator routine) => EngineLoop.StopRoutines(this, r => r.m_Routine == routine);
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             EngineLoop.s_Invokes.Add(new EngineLoop.Invocation { m_Owner = this, m_Method = methodName, m_Next = Time.time + time, m_Rate = repeatRate });
