@@ -268,8 +268,8 @@ public class ChanginRigidBody : MonoBehaviour
 
     private void RotationPlan()
     {
-        // Also stops early if eulerAngles exactly equals m_WantedRotation. Otherwise it runs until
-        // the counter passes nbStepChangingPlaneNeeded.
+        // Also ends the change early if eulerAngles exactly equals m_WantedRotation. Otherwise it
+        // runs until the counter passes nbStepChangingPlaneNeeded.
         if (transform.eulerAngles != m_WantedRotation
             && isChangingPlane)
         {
@@ -279,6 +279,10 @@ public class ChanginRigidBody : MonoBehaviour
             {
                 isChangingPlane = false;
             }
+        }
+        else
+        {
+            isChangingPlane = false;
         }
     }
 

@@ -21,9 +21,12 @@ public class Teleport : MonoBehaviour
     }
     void OnTriggerEnter(Collider other)
     {
-        // Any entering collider is moved to the world-space point. It keeps its rotation, and its
-        // velocity is not touched, so it carries its momentum through.
-        other.transform.SetPositionAndRotation(m_ApparitionPoint,other.transform.rotation);
-        Debug.Log(this.gameObject.name+" teleport "+other.name+" to : "+m_ApparitionPoint.ToString());
+        if (m_IsTeleporting)
+        {
+            // Any entering collider is moved to the world-space point. It keeps its rotation, and its
+            // velocity is not touched, so it carries its momentum through.
+            other.transform.SetPositionAndRotation(m_ApparitionPoint,other.transform.rotation);
+            Debug.Log(this.gameObject.name+" teleport "+other.name+" to : "+m_ApparitionPoint.ToString());
+        }
     }
 }

@@ -87,6 +87,14 @@ public class PlayerTests : GameTest
         Do("wait 3", "press leftStick 0 1", "wait 3", "release leftStick", "wait 1.5");
         Near(Vector3.up, Player.up, 0.001f);
         Near(new Vector3(0, 1, 9.5f), Player.position);
+
+        // A zone's turn that finds the wanted rotation reached (the inspector's default, upright) ends at once:
+        // the ground check goes on, and a jump leaves the ground.
+        Body.m_WantedRotation = Vector3.zero;
+        Do("press leftStick 0 -1");
+        for (int i = 0; i < 300 && Player.position.z > -5; i++) Do("wait 0.02");
+        Do("release leftStick", "press space", "release space", "wait 0.4");
+        Assert.False(Body.isGrounded);
     }
 
     [Fact]
@@ -243,6 +251,11 @@ public class PlayerTests : GameTest
         Near(Vector3.zero, Player.GetComponent<Rigidbody>().velocity);
         Near(new Vector3(0, 90, 0), Player.eulerAngles);
         Assert.Contains("This round : 0", Get<Text>("DieCountLabel").text);
+
+        // With its teleport turned off, the border lets the body fall through it.
+        Get<Teleport>("Border").m_IsTeleporting = false;
+        Do("press r", "press leftStick -1 0", "wait 6", "release leftStick", "wait 2");
+        Assert.True(Player.position.y < -4.5f);
     }
 
     [Fact]
