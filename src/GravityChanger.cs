@@ -67,12 +67,12 @@ public class GravityChanger : MonoBehaviour
         Debug.Log(other.name);
 
 
-        ChanginRigidBody a = other.gameObject.GetComponent<ChanginRigidBody>();
-        ConstantForce b = other.gameObject.GetComponent<ConstantForce>();
+        ChanginRigidBody playerBody = other.gameObject.GetComponent<ChanginRigidBody>();
+        ConstantForce constantForce = other.gameObject.GetComponent<ConstantForce>();
 
         // Player bodies are handled before ConstantForce ones, so an object with both only gets
         // the player tilt.
-        if (a != null)
+        if (playerBody != null)
         {
             // These checks are independent: if one axis is the negation of the other, two tilts
             // are started on the same entry.
@@ -94,35 +94,35 @@ public class GravityChanger : MonoBehaviour
                 other.gameObject.GetComponent<ChanginRigidBody>().InitierRotationPlan(rotation2Vers1, false);
             }
         }
-        else if (b != null)
+        else if (constantForce != null)
         {
             // Vector3 equality here allows a tiny tolerance, so both axes must be unit length; a
             // zero force normalizes to zero and matches no axis.
-            if (Vector3.Normalize(b.force) == m_Axe_Up1)
+            if (Vector3.Normalize(constantForce.force) == m_Axe_Up1)
             {
-                Debug.Log(other.gameObject.name + "11--" + Time.frameCount + "-----" + b.force + "-------m_Axe_Up1 " + m_Axe_Up1 + "m_Axe_Up2 " + m_Axe_Up2);
+                Debug.Log(other.gameObject.name + "11--" + Time.frameCount + "-----" + constantForce.force + "-------m_Axe_Up1 " + m_Axe_Up1 + "m_Axe_Up2 " + m_Axe_Up2);
                 // Rotating keeps the magnitude: with Up1 (0,1,0) and an angle of (90,0,0), a force
                 // of (0,-9.81,0) matches -Up1 and becomes (0,0,-9.81).
-                b.force = rotation1Vers2 * b.force;
-                Debug.Log(other.gameObject.name + "12--" + Time.frameCount + "-----" + b.force + "-------m_Axe_Up1 " + m_Axe_Up1 + "m_Axe_Up2 " + m_Axe_Up2);
+                constantForce.force = rotation1Vers2 * constantForce.force;
+                Debug.Log(other.gameObject.name + "12--" + Time.frameCount + "-----" + constantForce.force + "-------m_Axe_Up1 " + m_Axe_Up1 + "m_Axe_Up2 " + m_Axe_Up2);
             }
-            else if (Vector3.Normalize(b.force) == m_Axe_Up2)
+            else if (Vector3.Normalize(constantForce.force) == m_Axe_Up2)
             {
-                Debug.Log(other.gameObject.name + "21--" + Time.frameCount + "----" + b.force + "-------m_Axe_Up2 " + m_Axe_Up2 + "m_Axe_Up1 " + m_Axe_Up1);
-                b.force = rotation2Vers1 * b.force;
-                Debug.Log(other.gameObject.name + "22---" + Time.frameCount + "---" + b.force + "-------m_Axe_Up2 " + m_Axe_Up2 + "m_Axe_Up1 " + m_Axe_Up1);
+                Debug.Log(other.gameObject.name + "21--" + Time.frameCount + "----" + constantForce.force + "-------m_Axe_Up2 " + m_Axe_Up2 + "m_Axe_Up1 " + m_Axe_Up1);
+                constantForce.force = rotation2Vers1 * constantForce.force;
+                Debug.Log(other.gameObject.name + "22---" + Time.frameCount + "---" + constantForce.force + "-------m_Axe_Up2 " + m_Axe_Up2 + "m_Axe_Up1 " + m_Axe_Up1);
             }
-            else if (Vector3.Normalize(b.force) == -m_Axe_Up1)
+            else if (Vector3.Normalize(constantForce.force) == -m_Axe_Up1)
             {
-                Debug.Log(other.gameObject.name + "31--" + Time.frameCount + "----" + b.force + "--------m_Axe_Up1 " + m_Axe_Up1 + "m_Axe_Up2 " + m_Axe_Up2);
-                b.force = rotation1Vers2 * b.force;
-                Debug.Log(other.gameObject.name + "32--" + Time.frameCount + "----" + b.force + "--------m_Axe_Up1 " + m_Axe_Up1 + "m_Axe_Up2 " + m_Axe_Up2);
+                Debug.Log(other.gameObject.name + "31--" + Time.frameCount + "----" + constantForce.force + "--------m_Axe_Up1 " + m_Axe_Up1 + "m_Axe_Up2 " + m_Axe_Up2);
+                constantForce.force = rotation1Vers2 * constantForce.force;
+                Debug.Log(other.gameObject.name + "32--" + Time.frameCount + "----" + constantForce.force + "--------m_Axe_Up1 " + m_Axe_Up1 + "m_Axe_Up2 " + m_Axe_Up2);
             }
-            else if (Vector3.Normalize(b.force) == -m_Axe_Up2)
+            else if (Vector3.Normalize(constantForce.force) == -m_Axe_Up2)
             {
-                Debug.Log(other.gameObject.name + "41-" + Time.frameCount + "-" + b.force + "----------m_Axe_Up2 " + m_Axe_Up2 + "m_Axe_Up1 " + m_Axe_Up1);
-                b.force = rotation2Vers1 * b.force;
-                Debug.Log(other.gameObject.name + "42-" + Time.frameCount + "-" + b.force + "----------m_Axe_Up2 " + m_Axe_Up2 + "m_Axe_Up1 " + m_Axe_Up1);
+                Debug.Log(other.gameObject.name + "41-" + Time.frameCount + "-" + constantForce.force + "----------m_Axe_Up2 " + m_Axe_Up2 + "m_Axe_Up1 " + m_Axe_Up1);
+                constantForce.force = rotation2Vers1 * constantForce.force;
+                Debug.Log(other.gameObject.name + "42-" + Time.frameCount + "-" + constantForce.force + "----------m_Axe_Up2 " + m_Axe_Up2 + "m_Axe_Up1 " + m_Axe_Up1);
             }
         }
         Debug.Log(other.gameObject.name + "m_Axe_Up1 " + m_Axe_Up1 + "m_Axe_Up2 " + m_Axe_Up2);
