@@ -531,11 +531,7 @@ public class ChanginRigidBody : MonoBehaviour
     {
         
         //Check if GameObject is on the ground using RayCasting
-        Vector3 v = Quaternion.Euler(new Vector3(
-            transform.eulerAngles.x,
-            transform.eulerAngles.y,
-            transform.eulerAngles.z
-        )) * (-relativeUp * 2);
+        Vector3 v = Quaternion.Euler(transform.eulerAngles) * (-relativeUp * 2);
         Debug.DrawLine(transform.position, transform.position + v, Color.red, 1f);
         if (!isGrounded)
         {
