@@ -76,9 +76,7 @@ public class SaveBindingUI : MonoBehaviour
             {
                 if(bindingList[i].Length > 0)
                 {
-                    var bind = action.bindings[i];
                     action.ApplyBindingOverride(i,bindingList[i]);
-                    bind = action.bindings[i];
                 }
             }
             action.Enable();
